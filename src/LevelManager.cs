@@ -69,6 +69,7 @@ public class LevelManager : MonoBehaviour
 	{
 		InGameUI.SetActive (false);
 		LevelCompletedPanel.SetActive (true);
+		StartGame = false;
 		if (PlayerPrefs.GetInt ("RemoveAds") == 0) 
 		{
 			AdManager.HideBannerAd ();
@@ -85,8 +86,8 @@ public class LevelManager : MonoBehaviour
 	}
 	public void LevelFailed()
 	{
-		// Freezes everything driven by scaled time. Only RestartGamewithTimeScale and
-		// WatchVideoRestart set it back to 1, and loading a scene keeps the value.
+		// Freezes everything driven by scaled time. RestartGamewithTimeScale, WatchVideoRestart,
+		// LevelSelection and MainMenu set it back to 1, since loading a scene keeps the value.
 		Time.timeScale = 0;
 		InGameUI.SetActive (false);
 		LevelFailPanel.SetActive (true);
@@ -124,6 +125,7 @@ public class LevelManager : MonoBehaviour
 			AdManager.ShowBannerAd(BannerAdPosition.Top, BannerAdSize.Banner);
 
         }
+		Time.timeScale = 1;
 		Application.LoadLevel ("CarSelection");
 	}
 	public void MainMenu()
@@ -134,6 +136,7 @@ public class LevelManager : MonoBehaviour
 			AdManager.ShowBannerAd(BannerAdPosition.Top, BannerAdSize.Banner);
 
         }
+        Time.timeScale = 1;
         Application.LoadLevel ("MainMenu");
 	}
 	public void MoreGames()

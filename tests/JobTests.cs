@@ -175,6 +175,13 @@ public class JobTests
     }
 
     [Fact]
+    public void CompletedLevelDoesNotFailLater()
+    {
+        Run("load Level", "click StartTimer", "click LevelCompleted", "wait 21");
+        Assert.False(Shown("LevelFailPanel"));
+    }
+
+    [Fact]
     public void Restarts()
     {
         Run("load Level", "click LevelFailed", "click RestartGamewithTimeScale");
@@ -196,5 +203,15 @@ public class JobTests
         Run("load Level", "click MoreGames", "click LevelSelection", "load Level", "click MainMenu");
         Assert.Equal((1, 4), (Count("Open https://play.google.com/store/apps/dev?id="), Count("Banner ad shown")));
         Assert.Equal((1, 2), (Count("Load scene CarSelection"), Count("Load scene MainMenu")));
+    }
+
+    [Fact]
+    public void LeavingAFailedLevelSetsTimeGoing()
+    {
+        Run("load Level", "click LevelFailed", "click LevelSelection");
+        Assert.Equal(1, Time.timeScale);
+        PlayerPrefs.SetInt("RateUs", 1);
+        Run("load Level", "click LevelFailed", "click MainMenu", "click RateFiveStars", "wait 1.5");
+        Assert.False(Shown("RateUsPanel"));
     }
 }
