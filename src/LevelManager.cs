@@ -58,6 +58,8 @@ public class LevelManager : MonoBehaviour
 			TimerText.text = string.Empty + ("" + niceTime).ToString ();
 			if (timeLeft < 0) 
 			{
+				// The time ran out just below zero, which would read as "-1:59".
+				TimerText.text = "0:00";
 				LevelFailed ();
 				// Stops the countdown so LevelFailed runs once. Time.deltaTime is 0 once time is
 				// frozen, so timeLeft stays below zero and the check would pass every frame.
