@@ -48,14 +48,14 @@ public class LevelManager : MonoBehaviour
     }
 	void Update () 
 	{
-		if ((StartGame == true))
+		if (StartGame)
 		{
 			timeLeft -= Time.deltaTime;
 			// For example, timeLeft 75.4 gives minutes 1 and seconds 15, shown as "1:15".
 			int minutes = Mathf.FloorToInt (timeLeft / 60F);
 			int seconds = Mathf.FloorToInt (timeLeft - minutes * 60);
 			niceTime = string.Format ("{0:0}:{1:00}", minutes, seconds);
-			TimerText.text = string.Empty + ("" + niceTime).ToString ();
+			TimerText.text = niceTime;
 			if (timeLeft < 0) 
 			{
 				// The time ran out just below zero, which would read as "-1:59".
