@@ -77,13 +77,13 @@ public class LevelManager : MonoBehaviour
 			AdManager.HideBannerAd ();
 			UnityAdsManager.Instance.ShowInterstitialAds ();
 		}
-		int nextLevel = PlayerPrefs.GetInt("RateUs");
+		int rateUsCount = PlayerPrefs.GetInt("RateUs");
 				// Counts completed levels for the rating prompt, stopping at 50. A key that was
 				// never set reads as 0.
-				if (nextLevel < 50) 
+				if (rateUsCount < 50) 
 				{
-					nextLevel = nextLevel + 1;
-					PlayerPrefs.SetInt ("RateUs", nextLevel);
+					rateUsCount = rateUsCount + 1;
+					PlayerPrefs.SetInt ("RateUs", rateUsCount);
 				}
 	}
 	public void LevelFailed()
